@@ -1,0 +1,29 @@
+using ConsoleTestApplication.Tests;
+
+namespace ConsoleTestApplication
+{
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            UserTests();
+            System.Console.WriteLine("Fim.");
+            // Waits for Enter so the output stays on screen.
+            System.Console.ReadLine();
+        }
+
+        /// <summary>
+        /// The order matters: the users must exist before they are listed, authenticated or
+        /// renamed, and UpdateUser needs "Bento" to be stored.
+        /// </summary>
+        public static void UserTests()
+        {
+            UsersTests.CreateUsers();
+            UsersTests.ListAllUsers();
+            UsersTests.Authenticate();
+            UsersTests.UpdateUser();
+            UsersTests.TryGetInexistentUserByID();
+            UsersTests.TryGetInexistentUserByCriteria();
+        }
+    }
+}

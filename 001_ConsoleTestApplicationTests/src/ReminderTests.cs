@@ -1,0 +1,13 @@
+using ValneRel.Common.Attributes;
+using ValneRel.Common.Extensions;
+
+namespace ConsoleTestApplication.Tests
+{
+    /// <summary>
+    /// Holds no tests yet.
+    /// </summary>
+    class ReminderTests
+    {
+    }
+
+}
