@@ -1,5 +1,3 @@
-using ValneRel.Common.Attributes;
-using ValneRel.Common.Extensions;
 
 namespace ConsoleTestApplication.Tests
 {

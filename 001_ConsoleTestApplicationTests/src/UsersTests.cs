@@ -1,5 +1,4 @@
 using ValneRel.Common.Contexts;
-using ValneRel.Common.Extensions;
 using ValneRel.Common.Repositories;
 using ValneRel.Domain.Entities.People;
 using ValneRel.Domain.ValueObjects;

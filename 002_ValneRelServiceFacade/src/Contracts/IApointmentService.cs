@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ValneRel.Domain;
 using ValneRel.Domain.Aggregate;
 using ValneRel.Domain.Entities;
-using ValneRel.Domain.Extension;
 
 namespace ValneRel.ServiceFacade.Contracts
 {

@@ -1,0 +1,9 @@
+namespace ValneRel.Domain.Aggregate
+{
+    /// <summary>
+    /// The style of a tattoo.
+    /// </summary>
+    public enum TattooStyle
+    {
+    }
+}
