@@ -56,6 +56,27 @@ namespace ValneRel.ServiceFacade.Implementation
              }
              return loyalCustomers;
          }
+
+        /// <summary>
+        /// Método que retorna uma lista de materiais (supply) que são mais utilizados.
+        /// </summary>
+        /// <returns>Uma lista com os materiais mais utilizados.</returns>
+         public List<Supply> GetMostUsedSupplies()
+         {
+             List<Supply> mostUsedSupplies = new List<Supply>();
+             using (ApplicationContext context = new ApplicationContext())
+             {
+                 // Each stored supply is one purchase of a material, so the materials bought most
+                 // often come first, each given by its latest purchase.
+                 var purchases = from supply in context.Set<Supply>().ToList()
+                                 group supply by supply.Name into materials
+                                 orderby materials.Count() descending
+                                 select materials.OrderByDescending(s => s.Acquisition).First();
+
+                 mostUsedSupplies.AddRange(purchases);
+             }
+             return mostUsedSupplies;
+         }
         #endregion
     }
 }
