@@ -7,6 +7,7 @@ namespace ConsoleTestApplication
         public static void Main(string[] args)
         {
             UserTests();
+            CustomerTests();
             System.Console.WriteLine("Fim.");
             // Waits for Enter so the output stays on screen.
             System.Console.ReadLine();
@@ -24,6 +25,16 @@ namespace ConsoleTestApplication
             UsersTests.UpdateUser();
             UsersTests.TryGetInexistentUserByID();
             UsersTests.TryGetInexistentUserByCriteria();
+        }
+
+        /// <summary>
+        /// The customers must exist before they are listed or searched for.
+        /// </summary>
+        public static void CustomerTests()
+        {
+            Tests.CustomerTests.CreateCustomers();
+            Tests.CustomerTests.ListCustomers();
+            Tests.CustomerTests.FindCustomerInterface();
         }
     }
 }
