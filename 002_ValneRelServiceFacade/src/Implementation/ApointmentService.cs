@@ -122,7 +122,12 @@ namespace ValneRel.ServiceFacade.Implementation
 
         private bool HasConflictingApointment(DateTime date, int artistID)
         {
-            return false;
+            // A clash means a tattoo of the same artist with a session on the same day and hour.
+            using (Repository<TattooApointment, ApplicationContext> repository = new Repository<TattooApointment, ApplicationContext>())
+            {
+                return repository.GetByCriteria(tat => tat.Artist.Id == artistID
+                    && tat.Sessions.Any(session => session.Date.Date == date.Date && session.Date.Hour == date.Hour)).Any();
+            }
         }
 
         public TattooApointment ConvertVisitToTattoo(int apointmentID)

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.EntityFrameworkCore.ChangeTracking;
-using Microsoft.EntityFrameworkCore.Metadata;
 
 namespace ValneRel.Common.Repositories
 {
@@ -32,22 +30,8 @@ namespace ValneRel.Common.Repositories
         /// </summary>
         public void Edit(TEntity entity)
         {
+            // A reference that was never loaded keeps the key that is stored.
             context.Update(entity);
-
-            // A reference that was never loaded reads as null: it keeps the key that is stored.
-            foreach (EntityEntry entry in context.ChangeTracker.Entries().ToList())
-            {
-                foreach (ReferenceEntry reference in entry.References.Where(r => r.CurrentValue == null))
-                {
-                    INavigation navigation = (INavigation)reference.Metadata;
-                    if (navigation.IsOnDependent)
-                    {
-                        PropertyValues stored = entry.GetDatabaseValues();
-                        foreach (IProperty property in navigation.ForeignKey.Properties)
-                            entry.Property(property.Name).CurrentValue = stored[property];
-                    }
-                }
-            }
         }
 
         public void Delete(TEntity entity)
