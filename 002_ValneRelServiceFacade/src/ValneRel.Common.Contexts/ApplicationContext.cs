@@ -20,10 +20,20 @@ namespace ValneRel.Common.Contexts
         public const string DefaultConnection = "Server=localhost;Port=3306;Database=valnerel;User=valnerel;Password=valnerel";
 
         private static readonly ServerVersion serverVersion = new MariaDbServerVersion(new Version(10, 11));
+        private static readonly object schemaLock = new object();
+        private static bool schemaChecked;
 
         public ApplicationContext()
         {
-            Database.EnsureCreated();
+            // The schema is checked once a process, by the first context, not by every repository.
+            lock (schemaLock)
+            {
+                if (!schemaChecked)
+                {
+                    Database.EnsureCreated();
+                    schemaChecked = true;
+                }
+            }
         }
 
         public DbSet<Customer> Customers { get; set; }
