@@ -29,12 +29,13 @@ namespace ValneRel.Tests
         [Fact]
         public void VisitsAreScheduledUpdatedAndRead()
         {
-            Customer customer = NewCustomer();
+            Customer customer = NewCustomer("Cliente " + Guid.NewGuid().ToString("N"));
             TattooArtist artist = NewArtist();
-            int customerCount = customers.GetAllCustomers().Count;
 
+            // Other tests store customers and users at the same time, so each is counted by its own name.
             Apointment visit = service.ScheduleVisit("Orçamento", "Braço", customer.Id, artist.Id, Day.AddHours(10), Day.AddDays(7));
-            Assert.Equal(customerCount, customers.GetAllCustomers().Count);
+            Assert.Single(customers.GetAllCustomers(), c => c.Name == customer.Name);
+            Assert.Single(new UserService().GetUsers(), u => u.Email == artist.Email);
             Apointment stored = service.GetApointment(visit.Id);
             Assert.Equal("Orçamento", stored.Title);
             Assert.Equal(customer.Id, stored.Customer.Id);
