@@ -44,7 +44,7 @@ namespace ValneRel.Tests
         }
 
         [Fact]
-        public void CreateUserRefusesMissingFieldsAndAnEmailInAnotherCase()
+        public void CreateAndUpdateRefuseMissingFieldsAndAnEmailInAnotherCase()
         {
             string email = NewEmail();
             Assert.Throws<InvalidOperationException>(() => service.CreateUser(" ", null, email, "x", null, false, false));
@@ -54,6 +54,8 @@ namespace ValneRel.Tests
             User plain = service.CreateUser("Caio", null, email, "x", null, false, false);
             Assert.IsNotAssignableFrom<TattooArtist>(service.GetUser(plain.Id));
             Assert.Throws<InvalidOperationException>(() => service.CreateUser("Caio", null, email.ToUpperInvariant(), "y", null, false, false));
+            User other = service.CreateUser("Caia", null, NewEmail(), "x", null, false, false);
+            Assert.Throws<InvalidOperationException>(() => service.UpdateUser(other.Id, "Caia", null, email.ToUpperInvariant(), "x", null, false, false));
             Assert.Single(service.GetUsers(), u => u.Email == email);
         }
 

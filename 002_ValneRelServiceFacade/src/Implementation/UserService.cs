@@ -99,8 +99,15 @@ namespace ValneRel.ServiceFacade.Implementation
             User user;
             using (Repository<User, ApplicationContext> repository = new Repository<User, ApplicationContext>())
             {
+                // As on creation, no other user may have this e-mail, whatever its case.
+                int existingUsers = repository.GetByCriteria(u => u.Id != userID && u.Email.Equals(email,
+                                                             StringComparison.CurrentCultureIgnoreCase)).Count();
+                if (existingUsers > 0)
+                    throw new InvalidOperationException("Já existe um usuário cadastrado com esse e-mail. " +
+                                                        "Informe um e-mail diferente.");
+
                 // GetUser opens its own repository and throws if the id does not exist. This
-                // repository only edits and saves the returned instance.
+                // repository checks the e-mail, then edits and saves the returned instance.
                 user = GetUser(userID);
                 user.Name = name;
                 user.Email = email;
