@@ -34,9 +34,11 @@ namespace ConsoleTestApplication.Tests
 
         public static void ListCustomers()
         {
-            // This repository is never disposed here, unlike the ones in UsersTests.
-            Repository<Customer, ApplicationContext> repository = new Repository<Customer, ApplicationContext>();
-            List<Customer> customers = repository.GetAll().ToList();
+            List<Customer> customers;
+            using (Repository<Customer, ApplicationContext> repository = new Repository<Customer, ApplicationContext>())
+            {
+                customers = repository.GetAll().ToList();
+            }
 
             foreach (Customer customer in customers)
             {
@@ -64,11 +66,13 @@ namespace ConsoleTestApplication.Tests
                 return null;
             }
 
-            Repository<Customer, ApplicationContext> repository = new Repository<Customer, ApplicationContext>();
-            // The first customer whose name contains the text is returned; any other matches are
-            // ignored.
-            Customer customer = repository.GetByCriteria(c => c.Name.Contains(nome)).FirstOrDefault();
-            return customer;
+            using (Repository<Customer, ApplicationContext> repository = new Repository<Customer, ApplicationContext>())
+            {
+                // The first customer whose name contains the text is returned; any other matches are
+                // ignored.
+                Customer customer = repository.GetByCriteria(c => c.Name.Contains(nome)).FirstOrDefault();
+                return customer;
+            }
         }
 
         /// <summary>
@@ -77,8 +81,6 @@ namespace ConsoleTestApplication.Tests
         /// </summary>
         public static void CreateCustomers()
         {
-            Repository<Customer, ApplicationContext> customerRepository = new Repository<Customer, ApplicationContext>();
-
             Customer customerCaverna = new Customer
             {
                 Name = "Leão",
@@ -100,11 +102,14 @@ namespace ConsoleTestApplication.Tests
                 Email = "cliente3@mail.example",
             };
 
-            customerRepository.Add(customerCaverna);
-            customerRepository.Add(customerMartin);
-            customerRepository.Add(customerSano);
-            // One Save persists all three added customers.
-            customerRepository.Save();
+            using (Repository<Customer, ApplicationContext> customerRepository = new Repository<Customer, ApplicationContext>())
+            {
+                customerRepository.Add(customerCaverna);
+                customerRepository.Add(customerMartin);
+                customerRepository.Add(customerSano);
+                // One Save persists all three added customers.
+                customerRepository.Save();
+            }
         }
     }
 }
