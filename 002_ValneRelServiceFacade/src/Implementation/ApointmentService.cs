@@ -71,7 +71,7 @@ namespace ValneRel.ServiceFacade.Implementation
                 {
                     // A clash means a session of the same artist with the same day and hour.
                     // Minutes and seconds are not compared.
-                    IQueryable<TattooApointment> apointmentsOnSpecifDate = tattoos.Where(tat => tat.Sessions.Exists(s => s.Date.Date == date.Date && s.Date.Hour == date.Hour));
+                    IQueryable<TattooApointment> apointmentsOnSpecifDate = tattoos.Where(tat => tat.Sessions.Any(s => s.Date.Date == date.Date && s.Date.Hour == date.Hour));
 
                     if (apointmentsOnSpecifDate.Count() > 0)
                         throw new InvalidOperationException(string.Format("Já existe um atendimento marcado neste horário " +
