@@ -74,6 +74,7 @@ namespace ValneRel.Tests
             service.UpdateTattooApointment(tattoo.Id, "Dragão azul", null, customer.Id, artist.Id, Day.AddHours(9), TattooSize.M, (TattooStyle)3, TattooColors.ColorWashing);
             TattooApointment updated = service.GetTattooApointment(tattoo.Id);
             Assert.Equal("Dragão azul", updated.Title);
+            Assert.Equal(Day.AddHours(9), updated.Date);
             Assert.Equal(TattooSize.M, updated.Size);
             Assert.Equal(TattooColors.ColorWashing, updated.Colors);
             Assert.Equal(2, updated.Sessions.Count);
@@ -100,6 +101,9 @@ namespace ValneRel.Tests
             Assert.Throws<InvalidOperationException>(() =>
                 service.UpdateTattooApointment(later.Id, "Mudou", null, customer.Id, artist.Id, Day.AddHours(14), TattooSize.P, (TattooStyle)0, TattooColors.Black));
             Assert.Equal("Depois", service.GetTattooApointment(later.Id).Title);
+            // Its own session at that hour is no clash.
+            service.UpdateTattooApointment(later.Id, "Mudou", null, customer.Id, artist.Id, Day.AddHours(15), TattooSize.P, (TattooStyle)0, TattooColors.Black);
+            Assert.Equal("Mudou", service.GetTattooApointment(later.Id).Title);
         }
 
         [Fact]

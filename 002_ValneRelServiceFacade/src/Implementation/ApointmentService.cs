@@ -526,21 +526,20 @@ namespace ValneRel.ServiceFacade.Implementation
 
             using (Repository<TattooApointment, ApplicationContext> repository = new Repository<TattooApointment, ApplicationContext>())
             {
-                // The date argument is used only for the conflict check below and is not assigned
-                // to the appointment.
                 apointment = GetTattooApointment(tattooID);
                 apointment.Title = title;
                 apointment.Description = description;
                 apointment.Customer = customerService.GetCustomer(customerID);
                 apointment.Artist = userService.GetTattooArtist(artistID);
+                apointment.Date = date;
                 apointment.Size = size;
                 apointment.Style = style;
                 apointment.Colors = colors;
 
-                // The query matches any tattoo of this artist that has a session on the same
+                // The query matches any other tattoo of this artist that has a session on the same
                 // calendar day and the same hour as the given date. Minutes are ignored, so 14:00
                 // and 14:59 collide.
-                int count = repository.GetByCriteria(tat => tat.Artist.Id == artistID
+                int count = repository.GetByCriteria(tat => tat.Id != tattooID && tat.Artist.Id == artistID
                     && tat.Sessions.Count(session => session.Date.Date.Equals(date.Date) 
                     && session.Date.Hour.Equals(date.Hour)) > 0).Count();
 
