@@ -107,20 +107,21 @@ namespace ValneRel.Tests
         }
 
         [Fact]
-        public void VisitsAreConvertedIntoTattoosAndStay()
+        public void VisitsAreConvertedIntoTattoosWithTheirPictures()
         {
             Customer customer = NewCustomer();
             TattooArtist artist = NewArtist();
             Apointment visit = service.ScheduleVisit("Conversa", "Tigre", customer.Id, artist.Id, Day.AddHours(16), null);
+            Apointment other = service.ScheduleVisit("Conversa", "Tigre", customer.Id, artist.Id, Day.AddHours(16), null);
+            service.UploadPicture(service.GetApointment(visit.Id), new byte[] { 9 });
 
             TattooApointment byId = service.ConvertVisitToTattoo(visit.Id);
-            TattooApointment byObject = service.ConvertVisitToTattoo(service.GetApointment(visit.Id), TattooColors.BlackShading, TattooSize.PG, (TattooStyle)4);
+            TattooApointment byObject = service.ConvertVisitToTattoo(service.GetApointment(other.Id), TattooColors.BlackShading, TattooSize.PG, (TattooStyle)4);
 
-            Assert.Equal("Conversa", service.GetApointment(visit.Id).Title);
-            Assert.IsNotAssignableFrom<TattooApointment>(service.GetApointment(visit.Id));
+            Assert.DoesNotContain(service.GetAllApointments(), a => a.Id == visit.Id || a.Id == other.Id);
+            Assert.Equal(9, service.GetTattooApointment(byId.Id).Pictures.Single().Content[0]);
             foreach (TattooApointment tattoo in new[] { byId, byObject })
             {
-                Assert.NotEqual(visit.Id, tattoo.Id);
                 TattooApointment stored = service.GetTattooApointment(tattoo.Id);
                 Assert.Equal("Tigre", stored.Description);
                 Assert.Equal(customer.Id, stored.Customer.Id);

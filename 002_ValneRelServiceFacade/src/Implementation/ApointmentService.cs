@@ -141,8 +141,8 @@ namespace ValneRel.ServiceFacade.Implementation
                 // The constructor receives the visit's date, and Date is set again from the same
                 // value below.
                 tattoo = new TattooApointment(apointment.Date);
-                // The tattoo reuses the visit's Id, so both records refer to the same appointment
-                // number.
+                // The visit's Id is copied, but the database gives the tattoo a new one; the visit
+                // itself is removed once the tattoo is stored.
                 tattoo.Id = apointment.Id;
                 tattoo.Title = apointment.Title;
                 tattoo.Date = apointment.Date;
@@ -154,14 +154,16 @@ namespace ValneRel.ServiceFacade.Implementation
                 repository.Save();
             }
 
+            RemoveVisit(apointmentID, tattoo.Id);
             return tattoo;
         }
 
         public TattooApointment ConvertVisitToTattoo(Apointment apointment, TattooColors colors, TattooSize size, TattooStyle style)
         {
             TattooApointment tattoo = new TattooApointment(apointment.Date);
-            // The Id is copied from the visit, as in the overload that takes an id. Colour, size
-            // and style come from the caller instead of staying at defaults.
+            // The Id is copied from the visit, as in the overload that takes an id, and the visit
+            // is removed in the same way. Colour, size and style come from the caller instead of
+            // staying at defaults.
             tattoo.Id = apointment.Id;
             tattoo.Title = apointment.Title;
             tattoo.Description = apointment.Description;
@@ -178,7 +180,23 @@ namespace ValneRel.ServiceFacade.Implementation
                 repository.Save();
             }
 
+            RemoveVisit(apointment.Id, tattoo.Id);
             return tattoo;
+        }
+
+        /// <summary>
+        /// Moves the pictures of a visit that became a tattoo to the tattoo, then deletes the visit.
+        /// </summary>
+        private void RemoveVisit(int apointmentID, int tattooID)
+        {
+            using (Repository<Apointment, ApplicationContext> repository = new Repository<Apointment, ApplicationContext>())
+            {
+                Apointment visit = repository.GetById(apointmentID);
+                repository.GetById(tattooID).Pictures.AddRange(visit.Pictures);
+                visit.Pictures.Clear();
+                repository.Delete(visit);
+                repository.Save();
+            }
         }
 
         public TattooApointment ScheduleTattooSession(int tattooApointmentID, DateTime date)
