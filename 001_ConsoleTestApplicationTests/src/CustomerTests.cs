@@ -20,10 +20,10 @@ namespace ConsoleTestApplication.Tests
             {
                 Console.WriteLine("Digite o nome do cliente que procuras: ");
                 nome = Console.ReadLine();
-            } while (string.IsNullOrWhiteSpace(nome));
+            } while (nome != null && string.IsNullOrWhiteSpace(nome));
 
-            // FindCustomer returns null when no name contains the text, and then nothing is
-            // printed.
+            // FindCustomer returns null when no name contains the text, or when the input ended,
+            // and then nothing is printed.
             Customer customerFinded = FindCustomer(nome);
             if (customerFinded != null)
             {

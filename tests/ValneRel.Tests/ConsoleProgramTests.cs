@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using ConsoleTestApplication;
 using ConsoleTestApplication.Tests;
 using ValneRel.Common.Contexts;
@@ -53,7 +54,7 @@ namespace ValneRel.Tests
         }
 
         [Fact]
-        public void CustomerStepsSeedListAndFindAfterBlankAnswers()
+        public async Task CustomerStepsSeedListAndFindAfterBlankAnswers()
         {
             string printed = Run(Program.CustomerTests, "\n   \nRaf\n");
 
@@ -65,6 +66,9 @@ namespace ValneRel.Tests
             Assert.Contains("Facebook: http://facebook.com/cliente.tres", printed);
 
             Assert.Null(CustomerTests.FindCustomer("  "));
+            // At the end of the input the prompt is not asked again.
+            string ended = await Task.Run(() => Run(CustomerTests.FindCustomerInterface, "\n")).WaitAsync(TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("Cliente encontrado:", ended);
             Assert.Equal("Bruno", CustomerTests.FindCustomer("brun").Name);
         }
     }
