@@ -47,14 +47,14 @@ namespace ConsoleTestApplication.Tests
         }
 
         /// <summary>
-        /// Facebook must not be null, because its Value is read without a check.
+        /// A customer stored without a Facebook page prints an empty one.
         /// </summary>
         public static void WriteCustomerInfo(Customer customer)
         {
             Console.WriteLine("Nome: {0}{3}Email: {1}{3}Facebook: {2}{3}{3}",
                                             customer.Name,
                                             customer.Email,
-                                            customer.Facebook.Value,
+                                            customer.Facebook?.Value,
                                             Environment.NewLine);
         }
 

@@ -22,7 +22,6 @@ namespace ValneRel.Tests
 
         internal static Customer NewCustomer(string name = "Cliente")
         {
-            // The console lists every customer and reads its page, so each one has a page.
             return new CustomerManagementService().CreateCustomer(name, null, null, "fb/" + name);
         }
 

@@ -7,6 +7,7 @@ using ConsoleTestApplication.Tests;
 using ValneRel.Common.Contexts;
 using ValneRel.Common.Repositories;
 using ValneRel.Domain.Entities.People;
+using ValneRel.ServiceFacade.Implementation;
 using Xunit;
 
 namespace ValneRel.Tests
@@ -56,6 +57,7 @@ namespace ValneRel.Tests
         [Fact]
         public async Task CustomerStepsSeedListAndFindAfterBlankAnswers()
         {
+            new CustomerManagementService().CreateCustomer("Sem página", "90000030", null, null);
             string printed = Run(Program.CustomerTests, "\n   \nRaf\n");
 
             Assert.Equal(3, printed.Split("Digite o nome do cliente que procuras:").Length - 1);
@@ -64,6 +66,7 @@ namespace ValneRel.Tests
                             "Facebook: http://facebook.com/cliente.dois", found);
             Assert.Contains("Nome: Leão", printed);
             Assert.Contains("Facebook: http://facebook.com/cliente.tres", printed);
+            Assert.Contains("Nome: Sem página", printed);
 
             Assert.Null(CustomerTests.FindCustomer("  "));
             // At the end of the input the prompt is not asked again.
